@@ -7,7 +7,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Collections;
  
-using pelbeDex.UI.Util;
 
 namespace pelbeDex.UI
 {	

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 
-namespace pelbeDex.UI.Util {
+namespace pelbeDex.UI {
 	///<summary>
 	/// Utility class that provides helper method related to DataSource properties 
 	///</summary>

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 
-namespace pelbeDex.UI.Util {
+namespace pelbeDex.UI {
 	/*
 	 * DummyDataSource class.
 	 * 

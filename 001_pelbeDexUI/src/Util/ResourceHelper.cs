@@ -3,7 +3,7 @@ using System.Globalization;
 using System.Resources;
 using System.Web.UI;
 
-namespace pelbeDex.UI.Util {
+namespace pelbeDex.UI {
 	/*
 	 * Loader class.
 	 * 

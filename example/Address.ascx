@@ -1,0 +1,2 @@
+<%@ Control Language="C#" %>
+<asp:TextBox ID="Email" runat="server" />
