@@ -25,9 +25,10 @@
                 <asp:ListItem Value="2">Banana</asp:ListItem>
                 <asp:ListItem Value="3">Cherry</asp:ListItem>
             </asp:ListBox>
+            <asp:ListBox ID="To" runat="server" SelectionMode="Multiple" Rows="5" />
+            <%-- In a template, a ListTransfer comes after its lists: it finds them in OnInit. --%>
             <pdc:ListTransfer ID="Up" runat="server" TransferType="Up" TransferFromID="From" Text="Up" />
             <pdc:ListTransfer ID="Move" runat="server" TransferType="Control" TransferFromID="From" TransferToID="To" Text="Move &gt;" />
-            <asp:ListBox ID="To" runat="server" SelectionMode="Multiple" Rows="5" />
             <asp:Button ID="Submit" runat="server" Text="Post back" />
             <p><asp:Label ID="Lists" runat="server" /></p>
         </ContentTemplate>

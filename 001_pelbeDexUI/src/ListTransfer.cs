@@ -354,13 +354,13 @@ namespace pelbeDex.UI
             // validate
             ValidateListTransfer();
 
-            // disable view state on the boxes to save on page size
-            if (transferFromBox != null)
+            // with client script the hidden fields carry the lists, so disable view state on the boxes to save on page size
+            if ((transferFromBox != null) && (EnableClientScript))
             {
                 transferFromBox.EnableViewState = false;
             }
 
-            if (transferToBox != null)
+            if ((transferToBox != null) && (EnableClientScript))
             {
                 transferToBox.EnableViewState = false;
             }
@@ -527,7 +527,7 @@ namespace pelbeDex.UI
             if ((listBox != null) && (!Context.Items.Contains(listBox.ClientID + "_ListTransfer")))
             {
                 // should have been submitted 
-                if (!string.IsNullOrEmpty(Page.Request.Form[hiddenId]))
+                if (Page.Request.Form[hiddenId] != null)
                 {
                     // clear the items and add them back to the list box
                     listBox.Items.Clear();
