@@ -288,12 +288,12 @@ namespace pelbeDex.UI
 			get
 			{
 				EnsureChildCreation();
-				return m_box.DataTextField;				
+				return m_box.DataTextFields;				
 			}
 			set
 			{
 				EnsureChildCreation();
-				m_box.DataTextField = value;
+				m_box.DataTextFields = value;
 			}
 		}
 		[Bindable(false),
@@ -1054,6 +1054,13 @@ namespace pelbeDex.UI
 			}
 		}
 
+		protected override void OnInit(System.EventArgs e)
+		{
+			base.OnInit(e);
+			// create the children now, so that the list keeps in its view state what the page adds
+			EnsureChildControls();
+		}
+
 		protected override void OnLoad(System.EventArgs e)
 		{
 			base.OnLoad(e);
@@ -1162,12 +1169,12 @@ namespace pelbeDex.UI
 			m_linkUp.Click += new System.EventHandler(UpDown_Link_Click);
 			m_linkEdit.Click += new System.EventHandler(Edit_Link_Click);
 			m_linkDelete.Click += new System.EventHandler(Delete_Link_Click);
+			m_btnEdit.Click += new System.EventHandler(Edit_Link_Click);
+			m_btnDelete.Click += new System.EventHandler(Delete_Link_Click);
 			if(!EnableClientScript)
 			{
 				m_btnDown.Click += new System.EventHandler(UpDown_Link_Click);
 				m_btnUp.Click += new System.EventHandler(UpDown_Link_Click);
-				m_btnEdit.Click += new System.EventHandler(Edit_Link_Click);
-				m_btnDelete.Click += new System.EventHandler(Delete_Link_Click);
 			}
 
 			m_box.SelectedIndexChanged += new System.EventHandler(ListBox_IndexChanged);
