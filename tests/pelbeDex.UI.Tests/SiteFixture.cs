@@ -103,7 +103,7 @@ public abstract class PageTest
     protected void Select(string listId, params string[] texts)
     {
         SelectElement list = new SelectElement(Driver.FindElement(By.Id(listId)));
-        list.DeselectAll();
+        if (list.IsMultiple) list.DeselectAll();
         foreach (string text in texts) list.SelectByText(text);
     }
 
@@ -112,7 +112,7 @@ public abstract class PageTest
     {
         IWebElement html = Driver.FindElement(By.TagName("html"));
         Driver.FindElement(by).Click();
-        new WebDriverWait(Driver, TimeSpan.FromSeconds(60)).Until(d => { try { return html.TagName == null; } catch (StaleElementReferenceException) { return true; } });
+        new WebDriverWait(Driver, TimeSpan.FromSeconds(60)).Until(d => { try { return html.TagName == null; } catch (WebDriverException) { return true; } }); // stale, or already gone with its document
         Wait(d => ((IJavaScriptExecutor)d).ExecuteScript("return document.readyState").Equals("complete"));
     }
 
@@ -122,7 +122,12 @@ public abstract class PageTest
 
     protected string Text(string id) => Driver.FindElement(By.Id(id)).Text;
 
-    protected void Wait(Func<IWebDriver, bool> condition) => new WebDriverWait(Driver, TimeSpan.FromSeconds(10)).Until(condition);
+    protected void Wait(Func<IWebDriver, bool> condition)
+    {
+        WebDriverWait wait = new WebDriverWait(Driver, TimeSpan.FromSeconds(10));
+        wait.IgnoreExceptionTypes(typeof(StaleElementReferenceException)); // an UpdatePanel replaces its elements
+        wait.Until(condition);
+    }
 
     /// <summary>Asserts a value that a javascript: link changes once the browser has run it.</summary>
     protected void Eventually(string expected, Func<string> actual)
