@@ -1,42 +1,20 @@
 namespace pelbeDex.UI
 {
 	/// <summary>
-	/// A selected item of an OrderedListBox with its index before a move.
+	/// A selected item of an OrderedListBox with its index before a move: the TransferListItem
+	/// of a ListTransfer, under the names that the OrderedListBox uses.
 	/// </summary>
-	internal class SelectedItem
+	internal class SelectedItem : TransferListItem
 	{
-		private int m_currentIndex;
-		private string m_text;
-		private string m_value;
-
-		public SelectedItem(int currentIndex, string text, string value)
+		public SelectedItem(int currentIndex, string text, string value) : base(currentIndex, text, value)
 		{
-			m_currentIndex = currentIndex;
-			m_text = text;
-			m_value = value;
 		}
 
 		public int CurrentIndex
 		{
 			get
 			{
-				return m_currentIndex;
-			}
-		}
-
-		public string Text
-		{
-			get
-			{
-				return m_text;
-			}
-		}
-
-		public string Value
-		{
-			get
-			{
-				return m_value;
+				return Index;
 			}
 		}
 	}

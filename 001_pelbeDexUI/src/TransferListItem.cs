@@ -1,7 +1,8 @@
 namespace pelbeDex.UI
 {
     /// <summary>
-    /// A selected item of the list box a ListTransfer moves from, with its index in that list.
+    /// A selected item of the list box a ListTransfer moves from (or of an OrderedListBox), with its
+    /// index in that list.
     /// </summary>
     internal class TransferListItem
     {
