@@ -1117,7 +1117,7 @@ namespace pelbeDex.UI
 
 			Controls.Add(m_tr);			
 
-			if(LinkAlignment == HorizontalAlignment.Right)
+			if(LinkAlignment == HorizontalAlignment.Left)
 			{
 				m_tr.Cells.Add(m_linkCell);
 				m_tr.Cells.Add(m_boxCell);

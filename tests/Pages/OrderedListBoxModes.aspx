@@ -1,13 +1,15 @@
 <%@ Page Language="C#" EnableEventValidation="false" %>
 <%@ Register Assembly="pelbeDex.UI" Namespace="pelbeDex.UI" TagPrefix="pdx" %>
 <script runat="server">
-    // ?script=off turns client script off; ?mode=images or ?mode=buttons shows images or buttons.
+    // ?script=off turns client script off; ?mode=images or ?mode=buttons shows images or buttons;
+    // ?align=left puts the links on the left.
     void Page_PreInit(object sender, EventArgs e)
     {
         foreach (OrderedListBox list in new OrderedListBox[] { Left, Right })
         {
             list.EnableClientScript = Request.QueryString["script"] != "off";
             list.DisplayAsButtons = Request.QueryString["mode"] == "buttons";
+            if (Request.QueryString["align"] == "left") list.LinkAlignment = HorizontalAlignment.Left;
             if (Request.QueryString["mode"] == "images")
             {
                 list.UpImageUrl = "~/images/up.svg";

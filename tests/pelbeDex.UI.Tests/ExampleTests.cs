@@ -16,6 +16,9 @@ public class ExampleTests : PageTest
         Assert.Contains("javascript:OrderedListBox_MoveUp('Right_List', 'Right_Values', 'Right_Load', true);", body);
         Assert.Contains(">Move to Right</a>", body);
         Assert.Contains("function OrderedListBox_MoveItem(", body);
+        Assert.True(body.IndexOf("<select name=\"Left$List\"") < body.IndexOf(">Move Up<"), "the links stand right of the list");
+        string left = Get("OrderedListBoxModes.aspx?script=off&align=left").Body;
+        Assert.True(left.IndexOf(">Move Up<") < left.IndexOf("<select name=\"Left$List\""), "the links stand left of the list");
 
         (status, body) = Get("ListTransfer.aspx");
         Assert.Equal(HttpStatusCode.OK, status);
