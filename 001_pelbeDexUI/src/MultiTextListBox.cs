@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Specialized;
 using System.Globalization;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -53,6 +54,12 @@ namespace pelbeDex.UI
 
 				Items.Add(new ListItem(text, value));
 			}
+		}
+
+		// with no items yet, the OrderedListBox restores the items and their selection from its hidden field
+		protected override bool LoadPostData(string postDataKey, NameValueCollection postCollection)
+		{
+			return Items.Count != 0 && base.LoadPostData(postDataKey, postCollection);
 		}
 
 		public virtual bool ItemExists(string value)

@@ -2,7 +2,7 @@
 <%@ Register Assembly="pelbeDex.UI" Namespace="pelbeDex.UI" TagPrefix="pdx" %>
 <script runat="server">
     // ?script=off turns client script off; ?mode=images or ?mode=buttons shows images or buttons;
-    // ?align=left puts the links on the left.
+    // ?align=left puts the links on the left; ?right=empty starts the right list empty.
     void Page_PreInit(object sender, EventArgs e)
     {
         foreach (OrderedListBox list in new OrderedListBox[] { Left, Right })
@@ -24,6 +24,7 @@
     {
         if (!IsPostBack)
         {
+            if (Request.QueryString["right"] == "empty") Right.Items.Clear();
             MoveToControl toRight = new MoveToControl();
             toRight.ControlID = "Right";
             toRight.Text = "Move to Right";

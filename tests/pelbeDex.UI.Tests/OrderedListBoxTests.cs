@@ -34,22 +34,21 @@ public class OrderedListBoxTests : PageTest
     [Fact]
     public void MovesAndCopiesToTheOtherListInTheBrowser()
     {
-        Open("Default.aspx");
+        Open("OrderedListBoxModes.aspx?right=empty");
         Select("Left_List", "Banana", "Date");
         Driver.FindElement(By.LinkText("Move to Right")).Click();
-        Eventually("Fig,Grape,Banana*,Date*", () => Options("Right_List"));
+        Eventually("Banana*,Date*", () => Options("Right_List"));
         Assert.Equal("Apple,Cherry,Elderberry", Options("Left_List"));
-        Select("Right_List", "Fig");
+        Select("Right_List", "Date");
         Driver.FindElement(By.LinkText("Copy to Left")).Click();
-        Eventually("Apple,Cherry,Elderberry,Fig*", () => Options("Left_List"));
-        Driver.FindElement(By.LinkText("Copy to Left")).Click(); // Fig is there: not added twice
+        Eventually("Apple,Cherry,Elderberry,Date*", () => Options("Left_List"));
+        Driver.FindElement(By.LinkText("Copy to Left")).Click(); // Date is there: not added twice
 
         PostBack(By.Id("Submit"));
-        Assert.Equal("Left: Apple,Cherry,Elderberry,Fig*, Right: Fig*,Grape,Banana,Date,", Text("Lists"));
-        Assert.Contains("ItemMoved: Fig (Left)", Text("Events"));
-        Assert.Contains("ItemMoved: Date (Right)", Text("Events"));
+        Assert.Equal("Left: Apple,Cherry,Elderberry,Date*, Right: Banana,Date*,", Text("Lists"));
+        Assert.Equal("ItemMoved: Cherry (Left)\nItemMoved: Elderberry (Left)\nItemMoved: Banana (Right)\nItemMoved: Date (Right)", Text("Events"));
         PostBack(By.Id("Submit"));
-        Assert.Equal("Left: Apple,Cherry,Elderberry,Fig*, Right: Fig*,Grape,Banana,Date,", Text("Lists"));
+        Assert.Equal("Left: Apple,Cherry,Elderberry,Date*, Right: Banana,Date*,", Text("Lists"));
     }
 
     [Theory]
