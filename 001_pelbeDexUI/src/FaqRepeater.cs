@@ -78,7 +78,7 @@ namespace pelbeDex.UI
           // The dummy URL keeps the link from navigating, so the click runs only the onclick
           // toggle.
           hyperLink.NavigateUrl = "javascript:void(0);";
-          hyperLink.Attributes.Add("onclick", String.Format(CultureInfo.InvariantCulture, "FaqRepeater_Find('{0}').Toggle('{1}');", repeater.ClientID, this.ClientID) );
+          hyperLink.Attributes.Add("onclick", String.Format(CultureInfo.InvariantCulture, "FaqRepeater_Find('{0}').Toggle('{1}');", repeater.ClientID, AnswerItem.ClientID) );
         }
       }
       base.OnPreRender(e);
