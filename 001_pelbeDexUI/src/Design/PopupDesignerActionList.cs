@@ -52,6 +52,8 @@ namespace pelbeDex.UI.Design
                 InvokeStylePropertyChanges();
                 designer.UpdateDesignTimeHtml();
             }
+
+            dialog.Dispose();
         }
 
         /// <summary>
