@@ -25,8 +25,7 @@ namespace pelbeDex.UI.Compatibility
                 return;
             }
 
-            // Unlike the other controls, the shared Common.js resource is not registered here, so
-            // it is only present if another control registers it.
+            ScriptManager.RegisterClientScriptResource(this, typeof(pelbeDex.UI.MaskedTextBox), "pelbeDex.UI.Javascript.Common.js");
             ScriptManager.RegisterClientScriptResource(this, typeof(pelbeDex.UI.MaskedTextBox), "pelbeDex.UI.Javascript.MaskedTextBox.Common.js");
 			// Opera gets no browser-specific script here, unlike the numeric box; browsers other
 			// than the two listed get only the common mask script.
