@@ -9,7 +9,7 @@ site=$(cd "${2:-$here}" && pwd)
 fcgi_port=$((port + 1))
 tmp=$(mktemp -d)
 
-dotnet build "$here/../002_pelbeDexUICompatibility/pelbeDex.UI.Compatibility.csproj" -c Release -o "$site/bin" -nologo -v q >&2
+dotnet build "$here/../pelbeDex.UI.Compatibility/pelbeDex.UI.Compatibility.csproj" -c Release -o "$site/bin" -nologo -v q >&2
 
 cat > "$tmp/nginx.conf" <<CONF
 daemon off;
