@@ -34,7 +34,7 @@ namespace pelbeDex.UI.Compatibility
 				case Browser.InternetExplorer:
 					ScriptManager.RegisterClientScriptResource(this, typeof(pelbeDex.UI.MaskedTextBox), "pelbeDex.UI.Javascript.MaskedTextBox.InternetExplorer.js");
 					break;
-				case Browser.Mozilla:
+				case Browser.Gecko:
 					ScriptManager.RegisterClientScriptResource(this, typeof(pelbeDex.UI.MaskedTextBox), "pelbeDex.UI.Javascript.MaskedTextBox.Gecko.js");
 					break;
 			}

@@ -38,7 +38,7 @@ namespace pelbeDex.UI.Compatibility
 				case Browser.InternetExplorer:
 					ScriptManager.RegisterClientScriptResource(this, typeof(pelbeDex.UI.NumericBox), "pelbeDex.UI.Javascript.NumericBox.InternetExplorer.js");
 					break;
-				case Browser.Mozilla:
+				case Browser.Gecko:
 				case Browser.Opera:
 					ScriptManager.RegisterClientScriptResource(this, typeof(pelbeDex.UI.NumericBox), "pelbeDex.UI.Javascript.NumericBox.Gecko.js");
 					break;

@@ -78,7 +78,7 @@ namespace pelbeDex.UI
 				base.JavascriptOnToggleFunction = "AccordionPanel_IE_OnToggleBubble";
 				// All accordion panels share the key "AccordionPanel", so the first panel's
 				// external path setting decides which script the page gets.
-				pelbeDex.UI.Util.ResourceHelper.RegisterScriptBlock(typeof(AccordionPanel), Page, "AccordionPanel", "SupportedIE", UseExternalResource, Page.ResolveUrl(AccordionExternalResourcePath));
+				ResourceHelper.RegisterScriptBlock(typeof(AccordionPanel), Page, "AccordionPanel", "SupportedIE", UseExternalResource, Page.ResolveUrl(AccordionExternalResourcePath));
 			}
 			else if(ua.IndexOf("Gecko") >= 0)
 			{
@@ -88,7 +88,7 @@ namespace pelbeDex.UI
 					
 				//add OnToggle function
 				base.JavascriptOnToggleFunction = "AccordionPanel_NS_OnToggleBubble";
-				pelbeDex.UI.Util.ResourceHelper.RegisterScriptBlock(typeof(AccordionPanel), Page, "AccordionPanel", "SupportedNS", UseExternalResource, Page.ResolveUrl(AccordionExternalResourcePath));
+				ResourceHelper.RegisterScriptBlock(typeof(AccordionPanel), Page, "AccordionPanel", "SupportedNS", UseExternalResource, Page.ResolveUrl(AccordionExternalResourcePath));
 			}
 			else
 			{
