@@ -965,7 +965,7 @@ namespace pelbeDex.UI
 				object val = ViewState["ExternalResourcePath"];
 				if(val != null)
 				{
-					return (string)val;;
+					return (string)val;
 				}
 				else
 				{
@@ -1043,7 +1043,7 @@ namespace pelbeDex.UI
 		}
 
 		#endregion Properties
-		#region Cosntructor and Rendering Logic
+		#region Constructor and Rendering Logic
 
 		public override System.Web.UI.ControlCollection Controls
 		{
